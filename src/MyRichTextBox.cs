@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace MyRichTextBoxEditor
+{
+    public class MyRichTextBox : RichTextBox
+    {
+    }
+}
