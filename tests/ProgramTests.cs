@@ -8,7 +8,7 @@ namespace CalneTro.Tests
 {
     public class ProgramTests
     {
-        static string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
+        internal static string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
 
         static Process Run(string args, string log)
         {

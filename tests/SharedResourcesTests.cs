@@ -1,5 +1,6 @@
 using System.Data;
 using System.Diagnostics;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using Microsoft.Win32;
@@ -48,10 +49,9 @@ namespace CalneTro.Tests
             free.Start();
             int port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
-            ProcessStartInfo info = new ProcessStartInfo("python3", "../../../../stubs/messenger_api.py " + port);
+            ProcessStartInfo info = new ProcessStartInfo("python3", "\"" + Path.Combine(ProgramTests.Root, "stubs/messenger_api.py") + "\" " + port);
             info.UseShellExecute = false;
             info.RedirectStandardOutput = true;
-            info.WorkingDirectory = System.AppDomain.CurrentDomain.BaseDirectory;
             Process server = Process.Start(info);
             try
             {
