@@ -97,7 +97,7 @@ namespace CalneTro
 		}
 
 		public static string WebURL = "http://www.messenger-service.example/";
-		public static string APIURL = "http://www.messenger-service.example/api/CalneTro.aspx";
+		public static string APIURL = "https://www.messenger-service.example/api/CalneTro.aspx";
 
 		public static decimal MessengerVersion = 1.2M;
 		#endregion

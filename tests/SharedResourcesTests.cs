@@ -56,6 +56,7 @@ namespace CalneTro.Tests
             try
             {
                 server.StandardOutput.ReadLine();
+                Assert.StartsWith("https://", SharedResources.APIURL);
                 SharedResources.APIURL = "http://127.0.0.1:" + port + "/api/CalneTro.aspx";
                 DataSet ds = (DataSet)SharedResources.SendRequestToServer("signin", "opt=signin&username=alice&password=secret");
                 Assert.Equal("alice", ds.Tables[0].Rows[0]["username"]);
