@@ -112,9 +112,8 @@ namespace CalneTro
 			webRequest.Credentials = CredentialCache.DefaultCredentials;
 			webRequest.Method = "POST";
 
-			string x = paramString.Trim();
 			ASCIIEncoding encoding = new ASCIIEncoding();
-			byte[] bytes = encoding.GetBytes(x);
+			byte[] bytes = encoding.GetBytes(paramString.Trim());
 			webRequest.ContentType = "application/x-www-form-urlencoded";
 			webRequest.ContentLength = bytes.Length;
 			Stream requestStream = webRequest.GetRequestStream();
